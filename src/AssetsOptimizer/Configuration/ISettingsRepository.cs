@@ -1,0 +1,10 @@
+namespace AssetsOptimizer.Configuration
+{
+    public interface ISettingsRepository
+    {
+        bool IsDebug { get; }
+        ScriptsConfig GetScriptsConfig();
+        StylesConfig GetStylesConfig();
+        AssetsOptimizerSection GetCommon();
+    }
+}

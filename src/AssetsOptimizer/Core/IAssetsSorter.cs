@@ -1,0 +1,10 @@
+using System.Collections.Generic;
+using AssetsOptimizer.Web;
+
+namespace AssetsOptimizer.Core
+{
+    public interface IAssetsSorter
+    {
+        List<Asset> Sort(IEnumerable<Asset> assets);
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace AssetsOptimizer.Core
+{
+    public interface IClientCacheParamProvider
+    {
+        string GetUniqueKey(IEnumerable<string> files);
+    }
+}

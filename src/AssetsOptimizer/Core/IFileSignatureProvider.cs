@@ -1,0 +1,7 @@
+namespace AssetsOptimizer.Core
+{
+    public interface IFileSignatureProvider
+    {
+        string GetSignature(string fileContent);
+    }
+}

@@ -1,0 +1,7 @@
+namespace AssetsOptimizer.Core
+{
+    public interface IUrlResolver
+    {
+        string ResolveUrl(string relativeUrl);
+    }
+}

@@ -1,0 +1,7 @@
+namespace AssetsOptimizer.Core
+{
+    public interface IWebApplication
+    {
+        string BuildServerPath(string relativePath, string relativeTo);
+    }
+}

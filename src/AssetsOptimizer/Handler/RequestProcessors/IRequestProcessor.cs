@@ -1,0 +1,7 @@
+namespace AssetsOptimizer.Handler.RequestProcessors
+{
+    public interface IRequestProcessor
+    {
+        void Process(RequestProcessData data);
+    }
+}

@@ -1,0 +1,11 @@
+namespace AssetsOptimizer.Web
+{
+    public class Style : Asset
+    {
+        public Style() { }
+
+        public Style(string name) : base(name)
+        {
+        }
+    }
+}

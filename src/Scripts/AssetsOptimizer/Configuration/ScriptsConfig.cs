@@ -1,0 +1,6 @@
+namespace AssetsOptimizer.Configuration
+{
+    public class ScriptsConfig : BaseAssetConfig
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace AssetsOptimizer.Configuration
+{
+    using System.Configuration;
+
+    public class StylesConfig : BaseAssetConfig
+    {
+    }
+}

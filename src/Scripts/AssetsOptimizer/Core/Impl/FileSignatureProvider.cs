@@ -1,0 +1,23 @@
+namespace AssetsOptimizer.Core.Impl
+{
+    using System.Linq;
+    using System.Security.Cryptography;
+    using System.Text;
+
+    internal class FileSignatureProvider : IFileSignatureProvider
+    {
+        public string GetSignature(string fileContent)
+        {
+            byte[] hashValue;
+
+            using (HashAlgorithm sha = new SHA1Managed())
+            {
+                hashValue = sha.ComputeHash(Encoding.UTF8.GetBytes(fileContent));
+            }
+
+            var result = hashValue.Aggregate("", (s, e) => s + string.Format("{0:x2}", e));
+
+            return result;
+        }
+    }
+}
