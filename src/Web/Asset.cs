@@ -20,7 +20,7 @@ namespace AssetsOptimizer.Web
             string nameLower = name.ToLower();
             if (nameLower.EndsWith(".js") || nameLower.EndsWith(".css"))
             {
-                Name = Path.GetFileNameWithoutExtension(name);
+                Name = name.Substring(0, name.LastIndexOf('.'));
             }
             else
             {

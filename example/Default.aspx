@@ -1,0 +1,26 @@
+<%@ Page Language="C#" %>
+<!DOCTYPE html>
+<html>
+<head>
+    <title>AssetsOptimizer example</title>
+    <ao:AssetsManager runat="server">
+        <Styles>
+            <ao:Style Name="site.css" />
+        </Styles>
+        <Scripts>
+            <ao:Script Name="jquery" />
+            <ao:Script Name="app.js" />
+            <ao:Script Name="libs/menu" />
+            <ao:Script Name="forms" ComponentName="forms" />
+        </Scripts>
+    </ao:AssetsManager>
+    <ao:AssetsManagerProxy runat="server">
+        <Scripts>
+            <ao:Script Name="widgets" />
+        </Scripts>
+    </ao:AssetsManagerProxy>
+</head>
+<body>
+    <h1>AssetsManager</h1>
+</body>
+</html>

@@ -1,0 +1,4 @@
+// Counts the widgets on the page.
+function countWidgets(widgets) {
+    return widgets.length;
+}

@@ -1,0 +1,4 @@
+using System.Web;
+using AssetsOptimizer.StartUp;
+
+[assembly: PreApplicationStartMethod(typeof(OptimizerInitializer), "PreApplicationStart")]
