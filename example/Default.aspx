@@ -3,6 +3,11 @@
 <html>
 <head>
     <title>AssetsOptimizer example</title>
+    <ao:AssetsManagerProxy runat="server">
+        <Scripts>
+            <ao:Script Name="widgets" />
+        </Scripts>
+    </ao:AssetsManagerProxy>
     <ao:AssetsManager runat="server">
         <Styles>
             <ao:Style Name="site.css" />
@@ -14,11 +19,6 @@
             <ao:Script Name="forms" ComponentName="forms" />
         </Scripts>
     </ao:AssetsManager>
-    <ao:AssetsManagerProxy runat="server">
-        <Scripts>
-            <ao:Script Name="widgets" />
-        </Scripts>
-    </ao:AssetsManagerProxy>
 </head>
 <body>
     <h1>AssetsManager</h1>

@@ -51,9 +51,9 @@ namespace AssetsOptimizer.Web
             }
         }
 
-        protected override void OnInit(System.EventArgs e)
+        protected override void OnLoad(System.EventArgs e)
         {
-            base.OnInit(e);
+            base.OnLoad(e);
             AssetsManager.RegisterProxy(this);
         }
     }

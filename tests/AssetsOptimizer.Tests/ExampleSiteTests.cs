@@ -84,20 +84,22 @@ namespace AssetsOptimizer.Tests
         }
 
         [Fact]
-        public void EditingAScriptChangesItsHashAndBundle()
+        public void EditingAScriptChangesItsHashAndBundleInItsPlace()
         {
-            string before = Urls(site.GetText("/Default.aspx"))[3];
-            File.WriteAllText(Path.Combine(site.Root, "scripts/forms.js"), "function isEdited(field) { return true; }");
+            string before = Urls(site.GetText("/Default.aspx"))[2];
+            site.GetText(before);
+            File.WriteAllText(Path.Combine(site.Root, "scripts/libs/menu.js"), "function toggleMenu(menu) { return menu.isEdited; }");
 
             string after = before;
             for (int i = 0; i < 50 && after == before; i++)
             {
                 Thread.Sleep(200);
-                after = Urls(site.GetText("/Default.aspx"))[3];
+                after = Urls(site.GetText("/Default.aspx"))[2];
             }
 
-            Assert.Equal("/scripts/forms/" + Hash("scripts/forms.js"), after);
-            Assert.Contains("function isEdited(", site.GetText(after));
+            string body = site.GetText(after);
+            Assert.Equal("/scripts/app,libs%7cmenu,widgets/" + Hash("scripts/app.js", "scripts/libs/menu.js", "scripts/widgets.js"), after);
+            Assert.True(body.IndexOf("function greet(") < body.IndexOf(".isEdited") && body.IndexOf(".isEdited") < body.IndexOf("function countWidgets("));
         }
 
         private static string[] Urls(string page)

@@ -16,9 +16,10 @@ namespace AssetsOptimizer.Tests
             settings.Scripts.External.Add(new ExternalReference("jquery", "/vendor/jquery.js"));
             var renderer = new DebugRenderer(settings, new FakePathProvider());
 
-            string tags = renderer.Render(new Asset[] { new Style("site.css"), new Script("jquery"), new Script("libs/menu.js") });
+            string tags = renderer.Render(new Asset[] { new Style("site.css"), new Style("jquery.css"), new Script("jquery"), new Script("libs/menu.js") });
 
             Assert.Equal("<link href=\"/styles/site.css\" rel=\"stylesheet\" type=\"text/css\" />\n"
+                         + "<link href=\"/styles/jquery.css\" rel=\"stylesheet\" type=\"text/css\" />\n"
                          + "<script src=\"/vendor/jquery.js\" type=\"text/javascript\"></script>\n"
                          + "<script src=\"/scripts/libs/menu.js\" type=\"text/javascript\"></script>\n", tags.Replace("\r", ""));
         }

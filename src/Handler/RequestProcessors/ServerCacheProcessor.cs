@@ -27,6 +27,10 @@ namespace AssetsOptimizer.Handler.RequestProcessors
                     requestedFile.IsRendered = true;
                     data.HttpContext.Response.Write(cache.Get(requestedFile.PhysicalFilePath));
                 }
+                else
+                {
+                    break;
+                }
             }
         }
     }

@@ -60,7 +60,7 @@ namespace AssetsOptimizer.Core.Impl
 
         protected bool IsExternal(Asset asset)
         {
-            return ExternalScripts.Get(asset.Name) != null || ExternalStyles.Get(asset.Name) != null;
+            return (asset is Web.Script ? ExternalScripts : ExternalStyles).Get(asset.Name) != null;
         }
     }
 }
