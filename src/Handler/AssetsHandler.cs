@@ -17,7 +17,7 @@ namespace AssetsOptimizer.Handler
     {
         private readonly List<IRequestProcessor> processors;
 
-        public AssetsHandler() : this(new SettingsRepository(), new YahooMificationProvider(), new AssetsPathProvider(new SettingsRepository()), new CacheProvider(), new AspNetUrlResolver(new Control()), new WebApplication())
+        public AssetsHandler() : this(new SettingsRepository(), new YahooMinificationProvider(), new AssetsPathProvider(new SettingsRepository()), new CacheProvider(), new AspNetUrlResolver(new Control()), new WebApplication())
         {
             
         }

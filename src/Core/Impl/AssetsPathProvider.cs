@@ -36,19 +36,19 @@ namespace AssetsOptimizer.Core.Impl
             this.httpContext = httpContext;
         }
 
-        public string BuildScriptPath(Script assetName)
+        public string BuildScriptPath(Script script)
         {
             string path = FixEndingSlash(settings.GetScriptsConfig().Path);
-            path = path + assetName.Name + ".js";
+            path = path + script.Name + ".js";
             string serverPath = ToAppAbsolute(path);
 
             return serverPath;
         }
 
-        public string BuildStylePath(Style assetName)
+        public string BuildStylePath(Style style)
         {
-            var physicalPath = FixEndingSlash(settings.GetStylesConfig().Path) + assetName.Name + ".css";
-            return ToAppAbsolute(physicalPath);
+            var path = FixEndingSlash(settings.GetStylesConfig().Path) + style.Name + ".css";
+            return ToAppAbsolute(path);
         }
 
         public string GetScriptPhysicalPath(string fileName)

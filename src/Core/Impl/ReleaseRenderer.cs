@@ -67,9 +67,9 @@ namespace AssetsOptimizer.Core.Impl
 
             var scripts = assets.OfType<Web.Script>();
             scripts = scripts.Except(this.RenderExternalScripts(target, scripts));
-            var scriptsFileGrouped = this.GroupByComponents(scripts);
+            var scriptFilesGrouped = this.GroupByComponents(scripts);
 
-            foreach (var group in scriptsFileGrouped)
+            foreach (var group in scriptFilesGrouped)
             {
                 this.RenderAssets(target, this.settings.GetScriptsConfig(), ReleaseRenderer.ScriptTemplate, group);
             }
@@ -92,7 +92,7 @@ namespace AssetsOptimizer.Core.Impl
             string files = string.Join(",", assetsToRender.Select(x => HttpUtility.UrlEncode(x.Name.Replace("/", "|"))));
             if (!string.IsNullOrEmpty(files))
             {
-                string version = this.clientCacheParamProvider.GetUniqueKey(assetsToRender.Select(style => this.pathProvider.GetPhysicalPath<T>(style.Name)));
+                string version = this.clientCacheParamProvider.GetUniqueKey(assetsToRender.Select(asset => this.pathProvider.GetPhysicalPath<T>(asset.Name)));
                 target.AppendFormat(itemTemplate, path, files, HttpUtility.UrlEncode(version), Environment.NewLine);
             }
         }

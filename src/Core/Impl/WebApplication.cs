@@ -34,7 +34,7 @@ namespace AssetsOptimizer.Core.Impl
                 relative = "/" + relative;
             }
 
-            // relative route to raltiveTo directory
+            // relative route to relativeTo directory
             var applicationPath = string.Format("~{0}", relative);
             var relativeDirectory = applicationPath.Replace(Path.GetFileName(applicationPath), "");
             var relativePathToFile = relativeDirectory + relativePath;

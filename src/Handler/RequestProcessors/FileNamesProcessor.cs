@@ -53,7 +53,7 @@ namespace AssetsOptimizer.Handler.RequestProcessors
                                                                         : pathProvider.GetStylePhysicalPath(requestedFile))
                     .ToList();
 
-                data.RequstedPhysicalFiles = requestedFiles.Select(fn => new RequestedAsset(fn)).ToList();
+                data.RequestedPhysicalFiles = requestedFiles.Select(fn => new RequestedAsset(fn)).ToList();
             }
         }
 

@@ -21,7 +21,7 @@ namespace AssetsOptimizer.Handler.RequestProcessors
 
         public void Process(RequestProcessData data)
         {
-            foreach (var requestedFile in data.RequstedPhysicalFiles.Where(x => !x.IsRendered))
+            foreach (var requestedFile in data.RequestedPhysicalFiles.Where(x => !x.IsRendered))
             {
                 cache.Insert(requestedFile.PhysicalFilePath, requestedFile.FileContents, new CacheDependency(requestedFile.PhysicalFilePath));
 

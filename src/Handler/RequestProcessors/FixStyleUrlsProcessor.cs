@@ -34,7 +34,7 @@ namespace AssetsOptimizer.Handler.RequestProcessors
 
         public void Process(RequestProcessData data)
         {
-            foreach (var asset in data.RequstedPhysicalFiles.Where(x => !x.IsRendered))
+            foreach (var asset in data.RequestedPhysicalFiles.Where(x => !x.IsRendered))
             {
                 var stringBuilder = new StringBuilder(asset.FileContents);
 

@@ -7,12 +7,12 @@ namespace AssetsOptimizer.Handler.RequestProcessors
     {
         public RequestProcessData()
         {
-            RequstedPhysicalFiles = new List<RequestedAsset>();
+            RequestedPhysicalFiles = new List<RequestedAsset>();
         }
 
         public HttpContextBase HttpContext { get; set; }
 
-        public List<RequestedAsset> RequstedPhysicalFiles {get;set;}
+        public List<RequestedAsset> RequestedPhysicalFiles {get;set;}
 
         public bool IsScriptsRequested { get { return string.Equals(HttpContext.Response.ContentType, ContentTypeProcessor.ContentTypes.JS); } }
     }

@@ -20,7 +20,7 @@ namespace AssetsOptimizer.Handler.RequestProcessors
 
         public void Process(RequestProcessData data)
         {
-            foreach (var requestedFile in data.RequstedPhysicalFiles)
+            foreach (var requestedFile in data.RequestedPhysicalFiles)
             {
                 if (cache.Contains(requestedFile.PhysicalFilePath))
                 {

@@ -3,7 +3,7 @@ using Yahoo.Yui.Compressor;
 
 namespace AssetsOptimizer.Core.Impl
 {
-    public class YahooMificationProvider : IMinificationProvider
+    public class YahooMinificationProvider : IMinificationProvider
     {
         public string JsMinify(string contents)
         {
