@@ -1,7 +1,5 @@
 namespace AssetsOptimizer.Configuration
 {
-    using System.Configuration;
-
     public class StylesConfig : BaseAssetConfig
     {
     }

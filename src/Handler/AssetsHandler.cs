@@ -3,7 +3,6 @@ namespace AssetsOptimizer.Handler
     using System;
     using System.Collections.Generic;
     using System.Web;
-    using System.Web.Routing;
 
     using AssetsOptimizer.Configuration;
     using AssetsOptimizer.Configuration.Impl;
@@ -65,12 +64,7 @@ namespace AssetsOptimizer.Handler
 
         public void ProcessRequest(HttpContextBase context)
         {
-            HttpRequestBase request = context.Request;
-            RequestContext requestContext = request.RequestContext;
-            RouteData routeData = requestContext.RouteData;
-
-            var namesArray = routeData.Values["files"];
-            if (namesArray != null)
+            if (context.Request.RequestContext.RouteData.Values["files"] != null)
             {
                 var processData = new RequestProcessData
                 {

@@ -125,8 +125,7 @@ namespace AssetsOptimizer.Web
                 styleProxyRegistrations = styleProxyRegistrations.Concat(proxy.Styles);
             }
 
-            var proxyRegistrations = new Tuple<IEnumerable<Script>, IEnumerable<Style>>(scriptProxyRegistrations, styleProxyRegistrations);
-            return proxyRegistrations;
+            return new Tuple<IEnumerable<Script>, IEnumerable<Style>>(scriptProxyRegistrations, styleProxyRegistrations);
         }
 
         internal static AssetsManager GetCurrent(Page page)

@@ -40,9 +40,7 @@ namespace AssetsOptimizer.Core.Impl
         {
             string path = FixEndingSlash(settings.GetScriptsConfig().Path);
             path = path + script.Name + ".js";
-            string serverPath = ToAppAbsolute(path);
-
-            return serverPath;
+            return ToAppAbsolute(path);
         }
 
         public string BuildStylePath(Style style)

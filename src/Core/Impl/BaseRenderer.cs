@@ -4,7 +4,6 @@ namespace AssetsOptimizer.Core.Impl
     using System.Text;
 
     using AssetsOptimizer.Configuration;
-    using AssetsOptimizer.Web;
 
     public abstract class BaseRenderer
     {
@@ -18,7 +17,7 @@ namespace AssetsOptimizer.Core.Impl
 
         protected readonly ExternalReferences ExternalScripts;
 
-        protected BaseRenderer(AssetsOptimizer.Configuration.ISettingsRepository settingsRepository)
+        protected BaseRenderer(ISettingsRepository settingsRepository)
         {
             if (settingsRepository == null)
             {

@@ -18,7 +18,7 @@ namespace AssetsOptimizer.Core.Impl
 
         }
 
-        public DebugRenderer(AssetsOptimizer.Configuration.ISettingsRepository settingsRepository, IAssetsPathProvider pathProvider) : base(settingsRepository)
+        public DebugRenderer(ISettingsRepository settingsRepository, IAssetsPathProvider pathProvider) : base(settingsRepository)
         {
             if (settingsRepository == null)
             {

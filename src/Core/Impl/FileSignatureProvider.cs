@@ -15,9 +15,7 @@ namespace AssetsOptimizer.Core.Impl
                 hashValue = sha.ComputeHash(Encoding.UTF8.GetBytes(fileContent));
             }
 
-            var result = hashValue.Aggregate("", (s, e) => s + string.Format("{0:x2}", e));
-
-            return result;
+            return hashValue.Aggregate("", (s, e) => s + string.Format("{0:x2}", e));
         }
     }
 }

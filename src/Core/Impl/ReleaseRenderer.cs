@@ -5,9 +5,7 @@ namespace AssetsOptimizer.Core.Impl
     using System.Linq;
     using System.Text;
     using System.Web;
-    using System.Web.UI;
     using AssetsOptimizer.Configuration;
-    using AssetsOptimizer.Configuration.Impl;
     using AssetsOptimizer.Web;
 
     public class ReleaseRenderer : BaseRenderer, IAssetsRenderer
@@ -18,13 +16,13 @@ namespace AssetsOptimizer.Core.Impl
 
         private readonly IAssetsPathProvider pathProvider;
 
-        private readonly AssetsOptimizer.Configuration.ISettingsRepository settings;
+        private readonly ISettingsRepository settings;
 
         private readonly IClientCacheParamProvider clientCacheParamProvider;
 
         private readonly IUrlResolver urlResolver;
 
-        public ReleaseRenderer(IAssetsPathProvider pathProvider, AssetsOptimizer.Configuration.ISettingsRepository settings, IClientCacheParamProvider clientCacheParamProvider, IUrlResolver urlResolver) : base(settings)
+        public ReleaseRenderer(IAssetsPathProvider pathProvider, ISettingsRepository settings, IClientCacheParamProvider clientCacheParamProvider, IUrlResolver urlResolver) : base(settings)
         {
             if (pathProvider == null)
             {
@@ -79,11 +77,7 @@ namespace AssetsOptimizer.Core.Impl
 
         private IEnumerable<IEnumerable<T>> GroupByComponents<T>(IEnumerable<T> assets) where T: Asset
         {
-                var groupedScripts =
-                    assets.GroupBy(s => s.Component).Select(
-                        scripts => scripts);
-
-                return groupedScripts;
+            return assets.GroupBy(s => s.Component);
         }
 
         private void RenderAssets<T>(StringBuilder target, BaseAssetConfig assetConfig, string itemTemplate, IEnumerable<T> assetsToRender) where T: Asset

@@ -37,9 +37,7 @@ namespace AssetsOptimizer.Core.Impl
             // relative route to relativeTo directory
             var applicationPath = string.Format("~{0}", relative);
             var relativeDirectory = applicationPath.Replace(Path.GetFileName(applicationPath), "");
-            var relativePathToFile = relativeDirectory + relativePath;
-
-            return relativePathToFile;
+            return relativeDirectory + relativePath;
         }
     }
 }

@@ -42,7 +42,7 @@ namespace AssetsOptimizer.Handler.RequestProcessors
             if (filesObj != null)
             {
                 var filesString = HttpUtility.UrlDecode(filesObj.ToString().Replace("|", "/"));
-                string[] files = filesString.Split(new[] { ",", }, StringSplitOptions.RemoveEmptyEntries);
+                string[] files = filesString.Split(new[] { Separator }, StringSplitOptions.RemoveEmptyEntries);
                 if (!files.All(StaysWithinAssetFolder))
                 {
                     throw new HttpException(400, "Bad Request");

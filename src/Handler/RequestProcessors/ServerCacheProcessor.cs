@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using AssetsOptimizer.Core;
 
 namespace AssetsOptimizer.Handler.RequestProcessors

@@ -1,8 +1,4 @@
 using System.Collections.ObjectModel;
-using AssetsOptimizer.Configuration;
-using AssetsOptimizer.Configuration.Impl;
-using AssetsOptimizer.Core;
-using AssetsOptimizer.Core.Impl;
 
 namespace AssetsOptimizer.Web.Data
 {
